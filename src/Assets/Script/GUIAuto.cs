@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class CGUIAuto : MonoBehaviour 
+{
+	void Start() 
+	{
+		gameObject.guiText.fontSize = (int)(CGameMain.Instance.InitGUI()*30f);
+	}
+}
