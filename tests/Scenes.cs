@@ -86,6 +86,52 @@ static class Scenes
 		Host.Frame();
 	}
 
+	public static Texture[] Textures(int n)
+	{
+		Texture[] t = new Texture[n];
+		for (int i = 0; i < n; i++) t[i] = new Texture();
+		return t;
+	}
+
+	// The name entry, the menu, the loading bar, a return button and the spot marker.
+	public static void Menus()
+	{
+		Host.Level("UIScene", () =>
+		{
+			MainCamera();
+			Obj("OK").AddComponent<Collider>().gameObject.AddComponent<CUIOKEvt>();
+		});
+		Host.Level("MenuScene", () =>
+		{
+			MainCamera();
+			GameObject mode = Obj("Mode2").At(3f, 2f);
+			mode.AddComponent<Animator>();
+			mode.AddComponent<Collider>();
+			CMenuBtnEvt button = mode.AddComponent<CMenuBtnEvt>();
+			button.t_Scene = "LoadingScene";
+			button.t_Mode = 2;
+			GameObject exit = Obj("Exit").At(6f, -4f);
+			exit.AddComponent<Collider>();
+			exit.AddComponent<CGameExit>().guipic = Textures(3);
+			Obj("Name", Obj("NameBg").transform).AddComponent<GUIText>().gameObject.AddComponent<CYouNameTxt>();
+		});
+		Host.Level("LoadingScene", () => Obj("Bar").AddComponent<CLoadingScene>());
+		Host.Level("WinScene", () =>
+		{
+			MainCamera();
+			Obj("Return").AddComponent<Collider>().gameObject.AddComponent<CReturnBtnEvt>().Scenename = "MenuScene";
+		});
+		Host.Level("SpotScene", () =>
+		{
+			MainCamera();
+			Obj("Spot", Obj("Pic").transform, "SpotTag", "SpotLayer").At(1f, 1f).AddComponent<Collider>();
+			CTouchSpotEvt marker = Obj("Marker").AddComponent<CTouchSpotEvt>();
+			marker.Circlepos = Host.Prefab("Circle").transform;
+			marker.ParentL = Obj("ParentL").At(-3f, 0f).transform;
+			marker.ParentR = Obj("ParentR").At(3f, 0f).transform;
+		});
+	}
+
 	static GameObject MainCamera()
 	{
 		GameObject cam = Obj("Main Camera", null, "MainCamera").At(0f, 0f, -10f);
