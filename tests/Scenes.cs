@@ -132,6 +132,138 @@ static class Scenes
 		});
 	}
 
+	// What every mode's level holds: camera, digits, pause button, the controller with its door and score, and its prefabs.
+	static T Play<T>(string ctrl, string door, bool timed) where T : MonoBehaviour, new()
+	{
+		MainCamera();
+		for (int id = 0; id < 3; id++)
+		{
+			GameObject num = Obj("Num" + id, null, "NumTag");
+			num.AddComponent<SpriteRenderer>();
+			CGameNumEvt digit = num.AddComponent<CGameNumEvt>();
+			digit.Id = id;
+			digit.FirstNum = true;
+			digit.resourceName = "digits";
+		}
+		GameObject pause = Obj("Pause", null, "Player").At(7f, 4f);
+		pause.AddComponent<Renderer>();
+		pause.AddComponent<Collider2D>();
+		pause.AddComponent<AudioSource>();
+		CExitBtn exit = pause.AddComponent<CExitBtn>();
+		exit.m_audio = new[] { new AudioClip(1f), new AudioClip(1f), new AudioClip(1f) };
+		exit.mainmenu = Host.Prefab("MainMenu").AddComponent<CMainMenu>().transform;
+		exit.mainmenu.GetComponent<CMainMenu>().guipic = Textures(4);
+		GameObject c = Obj(ctrl);
+		Obj(door, c.transform).AddComponent<Animator>().gameObject.AddComponent<CDoorEff>();
+		Obj("Scoretxt", c.transform).AddComponent<GUIText>();
+		if (!timed) return c.AddComponent<T>();
+		GameObject bar = Obj("Timebar", c.transform);
+		bar.AddComponent<SpriteRenderer>();
+		bar.AddComponent<CTimeProgress>().wordobj = Host.Prefab("TimeOut").AddComponent<CTimeOutEvt>().transform;
+		GameObject sand = Obj("Sand", null, "SandTag", "ClickedLayer").At(7f, -4f);
+		sand.AddComponent<Collider>();
+		sand.AddComponent<SpriteRenderer>();
+		sand.AddComponent<CTimeSandEvt>().enabled = false;
+		return c.AddComponent<T>();
+	}
+
+	static Transform[] Effects(int n)
+	{
+		Transform[] t = new Transform[n];
+		for (int i = 0; i < n; i++) t[i] = Host.Prefab("Eff" + i).transform;
+		return t;
+	}
+
+	static Transform OverText() { return Host.Prefab("OverText").AddComponent<COvertextEvt>().transform; }
+
+	static GameObject Tile(string name, Transform parent, string tag, float x, float y)
+	{
+		GameObject t = Obj(name, parent, tag, "ClickedLayer").At(x, y);
+		t.AddComponent<Collider>();
+		t.AddComponent<SpriteRenderer>();
+		t.AddComponent<CPartobjEvt>().sprites = Sprites(5);
+		return t;
+	}
+
+	// Modes 0 and 1: every picture pair is two spots over a background; the magnifier and hourglass beside them.
+	public static void Mode0()
+	{
+		GameObject pic = Host.Prefab("Pic");
+		Obj("Spot0", pic.transform, "SpotTag", "ClickedLayer").At(-1f, 1f).AddComponent<Collider>();
+		Obj("Spot1", pic.transform, "SpotTag", "ClickedLayer").At(1f, -1f).AddComponent<Collider>();
+		for (int i = 0; i < 120; i++)
+		{
+			Host.Resource("Lev1_" + i, pic);
+			Host.Resource("Lev1_R" + i, pic);
+		}
+		System.Action build = () =>
+		{
+			CContrllMode0 mode = Play<CContrllMode0>("Mode0Ctrl", "DoorEff", true);
+			mode.Circlepos = Host.Prefab("DrawCircle").transform;
+			mode.OverText = OverText();
+			mode.m_audio = new AudioClip[10];
+			mode.ClickedEff = Effects(9);
+			mode.ClickedEff[2].gameObject.AddComponent<Renderer>();
+			mode.ClickedEff[2].gameObject.AddComponent<Animator>();
+			mode.ClickedEff[2].gameObject.AddComponent<CGlassItemEvt>();
+			for (int i = 0; i < 3; i++) Obj("Num" + i, mode.ClickedEff[3]).AddComponent<SpriteRenderer>();
+			mode.ClickedEff[3].gameObject.AddComponent<CLevelObj>().resourceName = "digits";
+			mode.ClickedEff[4].name = "BonusesBg";
+			CBounceEvt bonus = mode.ClickedEff[4].gameObject.AddComponent<CBounceEvt>();
+			bonus.txtobj = new Transform[4];
+			for (int i = 0; i < 4; i++) bonus.txtobj[i] = Obj("Txt" + i, mode.ClickedEff[4]).AddComponent<GUIText>().transform;
+			Obj("Bg", null, "SpotBgTag", "ClickedLayer").At(0f, 0f, 2f).AddComponent<Collider>().size = new Vector3(16f, 10f, 1f);
+			Obj("Glass", null, "GlassTag", "ClickedLayer").At(-7f, -4f).AddComponent<Collider>();
+		};
+		Host.Level("ModeScene_0", build);
+		Host.Level("ModeScene_1", build);
+	}
+
+	// Mode 2: two tile layouts of four, the target tile, the level digits and the quick start button.
+	public static void Mode2()
+	{
+		Host.Level("ModeScene_2", () =>
+		{
+			CContrllMode2 mode = Play<CContrllMode2>("Mode2Ctrl", "DoorEff2", false);
+			GameObject level = Obj("LevelObj2", mode.transform);
+			for (int i = 0; i < 4; i++) Obj("Num" + i, level.transform).AddComponent<SpriteRenderer>();
+			level.AddComponent<CLevelObj2>().resourceName = "digits";
+			Tile("part1", mode.transform, "Untagged", 0f, -3.5f);
+			Obj("Start", null, "GlassTag", "ClickedLayer").At(-7f, -4f).AddComponent<Collider>();
+			mode.tPartObj = new[] { Host.Prefab("Layout0"), Host.Prefab("Layout1") };
+			for (int i = 0; i < 8; i++) Tile("Tile" + i, mode.tPartObj[i / 4].transform, "SpotTag", -3f + 2f * (i % 4), 1f);
+			mode.ClickedEff = Effects(3);
+			mode.OverText = OverText();
+			mode.m_audio = new AudioClip[9];
+		});
+	}
+
+	// Mode 3: six tiles in the wide picture, the target, the background that moves slower.
+	public static void Mode3()
+	{
+		Host.Level("ModeScene_3", () =>
+		{
+			CContrllMode3 mode = Play<CContrllMode3>("Mode3Ctrl", "DoorEff3", true);
+			GameObject parts = Obj("Mode3partes", mode.transform);
+			for (int i = 0; i < 6; i++) Tile("Tile" + i, parts.transform, "SpotTag", -5f + 2f * i, 1f);
+			Tile("mode3part", mode.transform, "Untagged", 0f, -3.5f);
+			Obj("Mode3bg", mode.transform);
+			mode.ClickedEff = Effects(4);
+			mode.OverText = OverText();
+			mode.m_audio = new AudioClip[9];
+		});
+	}
+
+	// Opens a mode's level and its door, as the door's animation would: play starts.
+	public static T Play<T>(string level, string ctrl, string door, System.Func<T, bool> playing) where T : MonoBehaviour
+	{
+		Open(level);
+		T mode = Get<T>(ctrl);
+		GameObject.Find(door).SendMessage("Setplayed");
+		Until(() => playing(mode));
+		return mode;
+	}
+
 	static GameObject MainCamera()
 	{
 		GameObject cam = Obj("Main Camera", null, "MainCamera").At(0f, 0f, -10f);
