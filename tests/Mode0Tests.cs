@@ -21,7 +21,7 @@ public class Mode0Tests
 
 	static string Text(string name) { return Scenes.Get<GUIText>(name).text; }
 
-	static Sprite Digit(int id) { return Scenes.Get<SpriteRenderer>("Num" + id).sprite; }
+	static Sprite Digit(int id) { return Scenes.Get<SpriteRenderer>("Digit" + id).sprite; }
 
 	[Fact]
 	public void FindingEverySpotGivesTheBonusThenTheNextPair()

@@ -66,10 +66,13 @@ static class Scenes
 		Assert.True(done(), "not reached in " + seconds + " s");
 	}
 
-	// Mouse down and up at a world point, a frame each.
+	// The mouse moves to a world point, goes down and up, a frame each.
 	public static void Click(Vector3 world)
 	{
-		Host.Press(Camera.main.WorldToScreenPoint(world));
+		Vector3 at = Camera.main.WorldToScreenPoint(world);
+		Host.Move(at);
+		Host.Frame();
+		Host.Press(at);
 		Host.Frame();
 		Host.Release();
 		Host.Frame();
@@ -80,6 +83,8 @@ static class Scenes
 	// At a GUI point, in pixels from the top left.
 	public static void ClickGUI(float x, float y)
 	{
+		Host.Move(new Vector3(x, Screen.height - y, 0f));
+		Host.Frame();
 		Host.Press(new Vector3(x, Screen.height - y, 0f));
 		Host.Frame();
 		Host.Release();
@@ -138,7 +143,7 @@ static class Scenes
 		MainCamera();
 		for (int id = 0; id < 3; id++)
 		{
-			GameObject num = Obj("Num" + id, null, "NumTag");
+			GameObject num = Obj("Digit" + id, null, "NumTag");
 			num.AddComponent<SpriteRenderer>();
 			CGameNumEvt digit = num.AddComponent<CGameNumEvt>();
 			digit.Id = id;

@@ -43,7 +43,7 @@ public class CContrllMode3 : MonoBehaviour
             case 0:
                 if ((Interval += Time.deltaTime) >= 0.5f)
                 {
-                    TimeBar.GetComponent<CTimeProgress>().SetInterval(0.08f);
+                    TimeBar.GetComponent<CTimeProgress>().SetInterval(timespeed);
                     Flipeverypartes(1);
                     Interval = 0f;
                     thisstate = 1;
