@@ -259,6 +259,29 @@ static class Scenes
 		});
 	}
 
+	// The score saving and the ranking, with five lines.
+	public static void Boards()
+	{
+		Host.Level("OverScene", () =>
+		{
+			MainCamera();
+			GameObject save = Obj("Save");
+			save.AddComponent<Renderer>();
+			save.AddComponent<Collider>();
+			Obj("Scoretxt", save.transform).AddComponent<GUIText>();
+			save.AddComponent<CBroadSave>();
+		});
+		Host.Level("RankScene", () =>
+		{
+			MainCamera();
+			Obj("Rankbg");
+			GameObject rank = Obj("Rank");
+			rank.AddComponent<Collider>();
+			for (int i = 0; i < 5; i++) Obj("Line" + i, rank.transform).At(0f, 2f - i).AddComponent<GUIText>();
+			rank.AddComponent<CRanking>().info = new[] { Host.Prefab("Linked").transform, Host.Prefab("Failed").transform };
+		});
+	}
+
 	// Opens a mode's level and its door, as the door's animation would: play starts.
 	public static T Play<T>(string level, string ctrl, string door, System.Func<T, bool> playing) where T : MonoBehaviour
 	{
