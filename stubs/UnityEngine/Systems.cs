@@ -130,7 +130,7 @@ namespace UnityEngine
 
 		public WWW(string url)
 		{
-			task = Get(url);
+			task = Task.Run(() => Get(url));
 			Host.requests.Add(this);
 		}
 
