@@ -93,6 +93,12 @@ public class Mode0Tests
 	public void HourglassFillsALowBarWhileAnyAreLeft()
 	{
 		Play(0);
+		Hourglass(game, mode.GetState, 6);
+	}
+
+	// Modes 0 and 3: the hourglass helps only a low bar, while any are left; play waits in its state until the bar is full.
+	public static void Hourglass(CGameMain game, Func<int> state, int helping)
+	{
 		CTimeProgress bar = Scenes.Get<CTimeProgress>("Timebar");
 		Transform sand = GameObject.Find("Sand").transform;
 		Scenes.Click(sand);
@@ -102,14 +108,14 @@ public class Mode0Tests
 		Scenes.Click(sand);
 		Assert.Equal(1, game.HelpTime);
 		Assert.True(sand.GetComponent<CTimeSandEvt>().enabled);
-		Assert.Equal(6, mode.GetState());
-		Scenes.Until(() => mode.GetState() == 2);
+		Assert.Equal(helping, state());
+		Scenes.Until(() => state() == 2);
 		Assert.True(bar.GetScale() >= 0.99f);
 
 		game.HelpTime = 0;
 		bar.SetScale(0.15f);
 		Scenes.Click(sand);
-		Assert.Equal(2, mode.GetState());
+		Assert.Equal(2, state());
 	}
 
 	[Fact]

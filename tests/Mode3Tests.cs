@@ -118,20 +118,6 @@ public class Mode3Tests
 	[Fact]
 	public void HourglassFillsALowBarWhileAnyAreLeft()
 	{
-		Transform sand = GameObject.Find("Sand").transform;
-		Scenes.Click(sand);
-		Assert.Equal(2, game.HelpTime);
-		bar.SetScale(0.15f);
-		Scenes.Click(sand);
-		Assert.Equal(1, game.HelpTime);
-		Assert.True(sand.GetComponent<CTimeSandEvt>().enabled);
-		Assert.Equal(5, mode.GetState());
-		Scenes.Until(() => mode.GetState() == 2);
-		Assert.True(bar.GetScale() >= 0.99f);
-
-		game.HelpTime = 0;
-		bar.SetScale(0.15f);
-		Scenes.Click(sand);
-		Assert.Equal(2, mode.GetState());
+		Mode0Tests.Hourglass(game, mode.GetState, 5);
 	}
 }

@@ -23,7 +23,7 @@ namespace UnityEngine
 		Material m_material;
 		public string sortingLayerName = "Default";
 
-		public Material material { get { return m_material ?? (m_material = new Material()); } set { m_material = value; } }
+		public Material material { get { return m_material ?? (m_material = new Material()); } }
 
 		internal override Component Copy()
 		{
