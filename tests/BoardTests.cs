@@ -35,7 +35,7 @@ public class BoardTests : IDisposable
 	{
 		server = CDreamlo.Create(new[] { "--urls", "http://127.0.0.1:" + port });
 		server.StartAsync().Wait();
-		new HttpClient().GetStringAsync("http://dreamlo.com/lb/YOUR_PUBLIC_CODE_MODE0/pipe/").Wait();
+		Board(0);
 	}
 
 	void Up()
@@ -47,18 +47,10 @@ public class BoardTests : IDisposable
 		Host.Run(0.5f);
 	}
 
-	static Highscore[] Read(CBroad board)
+	// A board as the server lists it.
+	static string Board(int mode)
 	{
-		board.ReadnewScore();
-		Host.Run(0.5f);
-		return board.HiList;
-	}
-
-	static Highscore[] Read(CBroad2 board)
-	{
-		board.ReadnewScore();
-		Host.Run(0.5f);
-		return board.HiList;
+		return new HttpClient().GetStringAsync("http://dreamlo.com/lb/YOUR_PUBLIC_CODE_MODE" + mode + "/pipe/").Result;
 	}
 
 	static string Line(int i) { return Scenes.Get<GUIText>("Line" + i).text; }
@@ -80,15 +72,13 @@ public class BoardTests : IDisposable
 		Host.Run(5f);
 		Scenes.Click(GameObject.Find("Save").transform);
 		Assert.Equal("RankScene", Application.loadedLevelName);
-		Highscore saved = Assert.Single(Read(Scenes.Get<CBroad>("BoradObj0")));
-		Assert.Equal("Ann Lee", saved.username);
-		Assert.Equal(25000, saved.score);
+		Assert.StartsWith("Ann Lee|25000|", Board(0));
 
 		game.GameMode = 2;
 		game.Score = 700;
 		Scenes.Open("OverScene");
 		Host.Run(1f);
-		Assert.Empty(Read(Scenes.Get<CBroad2>("BoradObj2")));
+		Assert.Equal(string.Empty, Board(2));
 	}
 
 	[Fact]
