@@ -99,7 +99,7 @@ namespace UnityEngine
 				else if (Ready(co)) Step(co);
 			}
 			coroutines.RemoveAll(co => co.done);
-			foreach (MonoBehaviour b in behaviours.ToArray())
+			foreach (MonoBehaviour b in all)
 			{
 				if (Live(b) && b.enabled && b.started) Call(b, "OnGUI");
 			}
