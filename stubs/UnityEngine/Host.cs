@@ -219,21 +219,31 @@ namespace UnityEngine
 		static void MouseDown()
 		{
 			Camera cam = Camera.main;
+			float d;
 			if (cam == null) return;
-			Vector3 origin = cam.ScreenToWorldPoint(Input.mousePosition), dir = cam.transform.TransformDirection(Vector3.forward);
+			GameObject best = Pick(cam.ScreenToWorldPoint(Input.mousePosition), cam.transform.TransformDirection(Vector3.forward), float.MaxValue, ~0, true, out d);
+			if (best != null) best.SendMessage("OnMouseDown");
+		}
+
+		// The level's object whose enabled Collider box the ray meets first, within distance and on a layer of the mask;
+		// with flat, an enabled Collider2D counts too, as a box of no depth.
+		internal static GameObject Pick(Vector3 origin, Vector3 dir, float distance, int layerMask, bool flat, out float nearest)
+		{
 			GameObject best = null;
-			float nearest = float.MaxValue, d;
+			nearest = 0f;
 			foreach (GameObject g in Level())
 			{
 				Vector3 s = g.transform.lossyScale;
 				Collider c = g.collider;
 				Collider2D c2 = g.collider2D;
+				float d;
+				if ((layerMask & (1 << g.layer)) == 0) continue;
 				if (c != null && c.enabled) s = Vector3.Scale(s, c.size);
-				else if (c2 != null && c2.enabled) s.z = 0f;
+				else if (flat && c2 != null && c2.enabled) s.z = 0f;
 				else continue;
-				if (Hit(g.transform.position, s, origin, dir, out d) && d < nearest) { nearest = d; best = g; }
+				if (Hit(g.transform.position, s, origin, dir, out d) && d <= distance && (best == null || d < nearest)) { nearest = d; best = g; }
 			}
-			if (best != null) best.SendMessage("OnMouseDown");
+			return best;
 		}
 
 		// Where a ray first meets a box (centre ± half its size); false when it misses it.

@@ -48,19 +48,9 @@ namespace UnityEngine
 	{
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask)
 		{
-			hitInfo = new RaycastHit();
-			foreach (GameObject g in Host.Level())
-			{
-				Collider c = g.collider;
-				float d;
-				if (c == null || !c.enabled || (layerMask & (1 << g.layer)) == 0) continue;
-				if (Host.Hit(g.transform.position, Vector3.Scale(g.transform.lossyScale, c.size), origin, direction, out d) && d <= distance && (hitInfo.transform == null || d < hitInfo.distance))
-				{
-					hitInfo.transform = g.transform;
-					hitInfo.distance = d;
-				}
-			}
-			return hitInfo.transform != null;
+			GameObject g = Host.Pick(origin, direction, distance, layerMask, false, out hitInfo.distance);
+			hitInfo.transform = g == null ? null : g.transform;
+			return g != null;
 		}
 	}
 
