@@ -8,7 +8,7 @@ using Xunit;
 
 static class Scenes
 {
-	public static readonly Sprite[] Digits = Sprites(10);
+	public static readonly Sprite[] Digits = Many<Sprite>(10);
 
 	// A new run: GameMain with its music and the four boards, as the start makes them.
 	public static CGameMain Start(int mode = 0)
@@ -47,11 +47,11 @@ static class Scenes
 
 	public static T Get<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
 
-	public static Sprite[] Sprites(int n)
+	public static T[] Many<T>(int n) where T : new()
 	{
-		Sprite[] s = new Sprite[n];
-		for (int i = 0; i < n; i++) s[i] = new Sprite();
-		return s;
+		T[] all = new T[n];
+		for (int i = 0; i < n; i++) all[i] = new T();
+		return all;
 	}
 
 	public static void Open(string level)
@@ -91,13 +91,6 @@ static class Scenes
 		Host.Frame();
 	}
 
-	public static Texture[] Textures(int n)
-	{
-		Texture[] t = new Texture[n];
-		for (int i = 0; i < n; i++) t[i] = new Texture();
-		return t;
-	}
-
 	// The name entry, the menu, the loading bar, a return button and the spot marker.
 	public static void Menus()
 	{
@@ -117,7 +110,7 @@ static class Scenes
 			button.t_Mode = 2;
 			GameObject exit = Obj("Exit").At(6f, -4f);
 			exit.AddComponent<Collider>();
-			exit.AddComponent<CGameExit>().guipic = Textures(3);
+			exit.AddComponent<CGameExit>().guipic = Many<Texture>(3);
 			Obj("Name", Obj("NameBg").transform).AddComponent<GUIText>().gameObject.AddComponent<CYouNameTxt>();
 		});
 		Host.Level("LoadingScene", () => Obj("Bar").AddComponent<CLoadingScene>());
@@ -157,7 +150,7 @@ static class Scenes
 		CExitBtn exit = pause.AddComponent<CExitBtn>();
 		exit.m_audio = new[] { new AudioClip(1f), new AudioClip(1f), new AudioClip(1f) };
 		exit.mainmenu = Host.Prefab("MainMenu").AddComponent<CMainMenu>().transform;
-		exit.mainmenu.GetComponent<CMainMenu>().guipic = Textures(4);
+		exit.mainmenu.GetComponent<CMainMenu>().guipic = Many<Texture>(4);
 		GameObject c = Obj(ctrl);
 		Obj(door, c.transform).AddComponent<Animator>().gameObject.AddComponent<CDoorEff>();
 		Obj("Scoretxt", c.transform).AddComponent<GUIText>();
@@ -186,7 +179,7 @@ static class Scenes
 		GameObject t = Obj(name, parent, tag, "ClickedLayer").At(x, y);
 		t.AddComponent<Collider>();
 		t.AddComponent<SpriteRenderer>();
-		t.AddComponent<CPartobjEvt>().sprites = Sprites(5);
+		t.AddComponent<CPartobjEvt>().sprites = Many<Sprite>(5);
 		return t;
 	}
 
