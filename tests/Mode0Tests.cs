@@ -97,7 +97,7 @@ public class Mode0Tests
 	}
 
 	// Modes 0 and 3: the hourglass helps only a low bar, while any are left; play waits in its state until the bar is full.
-	public static void Hourglass(CGameMain game, Func<int> state, int helping)
+	internal static void Hourglass(CGameMain game, Func<int> state, int helping)
 	{
 		CTimeProgress bar = Scenes.Get<CTimeProgress>("Timebar");
 		Transform sand = GameObject.Find("Sand").transform;
