@@ -47,6 +47,20 @@ public class Mode0Tests
 	}
 
 	[Fact]
+	public void NoPairComesTwice()
+	{
+		Play(0);
+		var seen = new System.Collections.Generic.HashSet<string>();
+		for (int round = 2; round < 16; round++)
+		{
+			Assert.True(seen.Add(Spot("Spot0", true).parent.name));
+			Scenes.Click(Spot("Spot0", true));
+			Scenes.Click(Spot("Spot1", true));
+			Scenes.Until(() => game.Level == round && mode.GetState() == 2);
+		}
+	}
+
+	[Fact]
 	public void BackgroundClickCostsALifeOncePerWhileAndTheLastEndsTheGame()
 	{
 		Play(0);
@@ -96,7 +110,7 @@ public class Mode0Tests
 		Hourglass(game, mode.GetState, 6);
 	}
 
-	// Modes 0 and 3: the hourglass helps only a low bar, while any are left; play waits in its state until the bar is full.
+	// Modes 0 and 3: the hourglass helps only a low bar, while any are left; play waits in its state until the bar is full; each turn spins as long.
 	internal static void Hourglass(CGameMain game, Func<int> state, int helping)
 	{
 		CTimeProgress bar = Scenes.Get<CTimeProgress>("Timebar");
@@ -112,7 +126,15 @@ public class Mode0Tests
 		Scenes.Until(() => state() == 2);
 		Assert.True(bar.GetScale() >= 0.99f);
 
-		game.HelpTime = 0;
+		CTimeSandEvt turning = sand.GetComponent<CTimeSandEvt>();
+		Scenes.Until(() => !turning.enabled);
+		bar.SetScale(0.15f);
+		Scenes.Click(sand);
+		Host.Run(3f);
+		Assert.True(turning.enabled);
+		Scenes.Until(() => state() == 2);
+
+		Assert.Equal(0, game.HelpTime);
 		bar.SetScale(0.15f);
 		Scenes.Click(sand);
 		Assert.Equal(2, state());

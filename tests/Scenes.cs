@@ -183,14 +183,14 @@ static class Scenes
 		return t;
 	}
 
-	// Modes 0 and 1: every picture pair is two spots over a background; the magnifier and hourglass beside them.
+	// Modes 0 and 1: every picture pair, each its own, is two spots over a background; the magnifier and hourglass beside them.
 	public static void Mode0()
 	{
-		GameObject pic = Host.Prefab("Pic");
-		Obj("Spot0", pic.transform, "SpotTag", "ClickedLayer").At(-1f, 1f).AddComponent<Collider>();
-		Obj("Spot1", pic.transform, "SpotTag", "ClickedLayer").At(1f, -1f).AddComponent<Collider>();
 		for (int i = 0; i < 120; i++)
 		{
+			GameObject pic = Host.Prefab("Pic" + i);
+			Obj("Spot0", pic.transform, "SpotTag", "ClickedLayer").At(-1f, 1f).AddComponent<Collider>();
+			Obj("Spot1", pic.transform, "SpotTag", "ClickedLayer").At(1f, -1f).AddComponent<Collider>();
 			Host.Resource("Lev1_" + i, pic);
 			Host.Resource("Lev1_R" + i, pic);
 		}

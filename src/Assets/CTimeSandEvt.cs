@@ -69,6 +69,7 @@ public class CTimeSandEvt : MonoBehaviour {
     {
         thisstate = 1;
         Interval = 0;
+        rotonum = 0;
         transform.localScale = Vector3.one;
         renderer.material.color = oldcolor;
         transform.rotation = Quaternion.identity;

@@ -202,8 +202,7 @@ public class CContrllMode0 : MonoBehaviour
 
 		for(int i=0; i<=Totalpic; i++)
 		{
-			int tnum = UnityEngine.Random.Range(0,120);
-			PicArray.Add(tnum);
+			PicArray.Add(i);
 		}
 	}
 
