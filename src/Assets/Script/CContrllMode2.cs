@@ -334,12 +334,12 @@ public class CContrllMode2 : MonoBehaviour
         }
     }
 
-    private void SetGuiText(int tPropery, int tNumer)
+    private void SetGuiText(int tProperty, int tNumber)
     {
         foreach (GameObject item in GuiText)
         {
-            if (item.GetComponent<CGameNumEvt>().Id != tPropery) continue;
-            item.GetComponent<CGameNumEvt>().UpdateNum(tNumer);
+            if (item.GetComponent<CGameNumEvt>().Id != tProperty) continue;
+            item.GetComponent<CGameNumEvt>().UpdateNum(tNumber);
         }
     }
 

@@ -12,7 +12,7 @@ public class CContrllMode3 : MonoBehaviour
     private GameObject[] GuiText;
     private Transform DoorEffObj;
     private Transform tParentObj;
-    private Transform tragetObj;
+    private Transform targetObj;
     private Transform scoreobj;
     private Transform TimeBar;
     private Transform movebg;
@@ -29,7 +29,7 @@ public class CContrllMode3 : MonoBehaviour
     {
         DoorEffObj = transform.FindChild("DoorEff3");
         tParentObj = transform.FindChild("Mode3partes");
-        tragetObj = transform.FindChild("mode3part");
+        targetObj = transform.FindChild("mode3part");
         scoreobj = transform.FindChild("Scoretxt");
         TimeBar = transform.FindChild("Timebar");
         movebg = transform.FindChild("Mode3bg");
@@ -80,7 +80,7 @@ public class CContrllMode3 : MonoBehaviour
             case 4:
                 if ((Interval += Time.deltaTime) >= 1.5f)
                 {
-                    tragetObj.GetComponent<CPartobjEvt>().SetState(3);
+                    targetObj.GetComponent<CPartobjEvt>().SetState(3);
                     TimeBar.GetComponent<CTimeProgress>().SetScale(1f);
                     Interval = 0f;
                     thisstate = 0;
@@ -230,8 +230,8 @@ public class CContrllMode3 : MonoBehaviour
     {
         CPartobjEvt spot = tObj.GetComponent<CPartobjEvt>();
         int tswith = spot.GetRnd();
-        int ttagert = tragetObj.GetComponent<CPartobjEvt>().GetRnd();
-        if (tswith == ttagert)
+        int ttarget = targetObj.GetComponent<CPartobjEvt>().GetRnd();
+        if (tswith == ttarget)
         {
             settime();
             PlayClickSound(6, 9);
@@ -332,12 +332,12 @@ public class CContrllMode3 : MonoBehaviour
         gobj.GetComponent<CExitBtn>().Stopsound();
     }
 
-    private void SetGuiText(int tPropery, int tNumer)
+    private void SetGuiText(int tProperty, int tNumber)
     {
         foreach (GameObject item in GuiText)
         {
-            if (item.GetComponent<CGameNumEvt>().Id != tPropery) continue;
-            item.GetComponent<CGameNumEvt>().UpdateNum(tNumer);
+            if (item.GetComponent<CGameNumEvt>().Id != tProperty) continue;
+            item.GetComponent<CGameNumEvt>().UpdateNum(tNumber);
         }
     }
 
@@ -357,8 +357,8 @@ public class CContrllMode3 : MonoBehaviour
     {
         int tRnd = Random.Range(0, tParentObj.childCount);
         Transform tObj = tParentObj.GetChild(tRnd);
-        int ttagert = tObj.GetComponent<CPartobjEvt>().GetRnd();
-        tragetObj.GetComponent<CPartobjEvt>().InitTarPart(ttagert, 1);
+        int ttarget = tObj.GetComponent<CPartobjEvt>().GetRnd();
+        targetObj.GetComponent<CPartobjEvt>().InitTarPart(ttarget, 1);
     }
 
     public int GetState()

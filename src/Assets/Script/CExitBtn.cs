@@ -4,7 +4,7 @@ public class CExitBtn : MonoBehaviour {
 
     public Transform mainmenu;
     public AudioClip[] m_audio;
-    private GameObject mode0part;
+    private GameObject modectrl;
     private int thisstate;
     private int modeid;
     private int sid;
@@ -19,15 +19,15 @@ public class CExitBtn : MonoBehaviour {
         {
             case 0:
             case 1:
-                mode0part = GameObject.Find("Mode0Ctrl");
+                modectrl = GameObject.Find("Mode0Ctrl");
                 break;
 
             case 2:
-                mode0part = GameObject.Find("Mode2Ctrl");
+                modectrl = GameObject.Find("Mode2Ctrl");
                 break;
 
             case 3:
-                mode0part = GameObject.Find("Mode3Ctrl");
+                modectrl = GameObject.Find("Mode3Ctrl");
                 break;
         }
     }
@@ -95,14 +95,14 @@ public class CExitBtn : MonoBehaviour {
 
     private void Checkplay()
     {
-        int tchecksate = 0;
+        int tcheckstate = 0;
 
         switch (modeid)
         {
             case 0:
             case 1:
-                tchecksate = mode0part.GetComponent<CContrllMode0>().GetState();
-                if (tchecksate == 2)
+                tcheckstate = modectrl.GetComponent<CContrllMode0>().GetState();
+                if (tcheckstate == 2)
                 {
                     setthisenabled(true);
                     playsound();
@@ -111,8 +111,8 @@ public class CExitBtn : MonoBehaviour {
                 break;
 
             case 2:
-                tchecksate = mode0part.GetComponent<CContrllMode2>().GetState();
-                if (tchecksate >= -2 && tchecksate <= 3)
+                tcheckstate = modectrl.GetComponent<CContrllMode2>().GetState();
+                if (tcheckstate >= -2 && tcheckstate <= 3)
                 {
                     setthisenabled(true);
                     playsound();
@@ -121,8 +121,8 @@ public class CExitBtn : MonoBehaviour {
                 break;
 
             case 3:
-                tchecksate = mode0part.GetComponent<CContrllMode3>().GetState();
-                if (tchecksate == 2)
+                tcheckstate = modectrl.GetComponent<CContrllMode3>().GetState();
+                if (tcheckstate == 2)
                 {
                     setthisenabled(true);
                     playsound();
@@ -144,17 +144,17 @@ public class CExitBtn : MonoBehaviour {
 
     private void Check()
     {
-        int tchecksate = 0;
+        int tcheckstate = 0;
 
         switch (modeid)
         {
             case 0:
             case 1:
-                tchecksate = mode0part.GetComponent<CContrllMode0>().GetState();
-                if (tchecksate == 2)
+                tcheckstate = modectrl.GetComponent<CContrllMode0>().GetState();
+                if (tcheckstate == 2)
                 {
                     Instantiate(mainmenu, Vector3.zero, Quaternion.identity);
-                    mode0part.GetComponent<CContrllMode0>().SetState(100);
+                    modectrl.GetComponent<CContrllMode0>().SetState(100);
                     Time.timeScale = 0f;
                     thisstate = 2;
                     audio.Pause();
@@ -162,11 +162,11 @@ public class CExitBtn : MonoBehaviour {
                 break;
 
             case 2:
-                tchecksate = mode0part.GetComponent<CContrllMode2>().GetState();
-                if (tchecksate >= -2 && tchecksate <= 3)
+                tcheckstate = modectrl.GetComponent<CContrllMode2>().GetState();
+                if (tcheckstate >= -2 && tcheckstate <= 3)
                 {
                     Instantiate(mainmenu, Vector3.zero, Quaternion.identity);
-                    mode0part.GetComponent<CContrllMode2>().SetState(tchecksate, 100);
+                    modectrl.GetComponent<CContrllMode2>().SetState(tcheckstate, 100);
                     Time.timeScale = 0f;
                     thisstate = 2;
                     audio.Pause();
@@ -174,11 +174,11 @@ public class CExitBtn : MonoBehaviour {
                 break;
 
             case 3:
-                tchecksate = mode0part.GetComponent<CContrllMode3>().GetState();
-                if (tchecksate == 2)
+                tcheckstate = modectrl.GetComponent<CContrllMode3>().GetState();
+                if (tcheckstate == 2)
                 {
                     Instantiate(mainmenu, Vector3.zero, Quaternion.identity);
-                    mode0part.GetComponent<CContrllMode3>().SetState(100);
+                    modectrl.GetComponent<CContrllMode3>().SetState(100);
                     Time.timeScale = 0f;
                     thisstate = 2;
                     audio.Pause();

@@ -36,7 +36,7 @@ public class CContrllMode0 : MonoBehaviour
 	
 	private int spotNum;
 	private int bouncescore;
-	private int bounnum;
+	private int bouncenum;
 	
 	private float Interval;
 	
@@ -251,16 +251,16 @@ public class CContrllMode0 : MonoBehaviour
 					SetScorePlus();
 					ChangeSpotPtInfo(hit.transform);
 					spotNum--;
-					bounnum++;
-					if(bounnum%21 == 0)
+					bouncenum++;
+					if(bouncenum%21 == 0)
 					{
 						CreatePrize();
-						bounnum = 0;
+						bouncenum = 0;
 					}
 				}
 				else if(hit.transform.tag.CompareTo("SpotBgTag") == 0)
 				{
-					bounnum = 0;
+					bouncenum = 0;
 					PlayClickSound(2, 6);
 					Instantiate(ClickedEff[1], new Vector3(mousepos.x, mousepos.y,0), Quaternion.identity);
 					
@@ -301,7 +301,7 @@ public class CContrllMode0 : MonoBehaviour
 				{
 					if(CGameMain.Instance.HelpGlass>0)
 					{
-						bounnum = 0;
+						bouncenum = 0;
 						DoHelpGlass();
 						CGameMain.Instance.HelpGlass--;
 						SetGuiText(2, CGameMain.Instance.HelpGlass);
@@ -477,14 +477,14 @@ public class CContrllMode0 : MonoBehaviour
 		AudioSource.PlayClipAtPoint(m_audio[pp], Vector3.zero);
 	}
 	
-	void SetGuiText(int tPropery, int tNumer)
+	void SetGuiText(int tProperty, int tNumber)
 	{
 		foreach(GameObject tgui in GuiText)
 		{
-			if(tgui.GetComponent<CGameNumEvt>().Id != tPropery)
+			if(tgui.GetComponent<CGameNumEvt>().Id != tProperty)
 				continue;
 			
-			tgui.GetComponent<CGameNumEvt>().UpdateNum(tNumer);
+			tgui.GetComponent<CGameNumEvt>().UpdateNum(tNumber);
 
 		}
 	}

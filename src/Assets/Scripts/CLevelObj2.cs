@@ -3,7 +3,7 @@ using UnityEngine;
 public class CLevelObj2 : MonoBehaviour {
 	public string resourceName;
 	Sprite[] sprites;
-	int gewei, shiwei, baiwei, qanwei;
+	int gewei, shiwei, baiwei, qianwei;
 	SpriteRenderer spgw, spsw, spbw, spqw;
 
 	// Use this for initialization
@@ -20,10 +20,10 @@ public class CLevelObj2 : MonoBehaviour {
 		gewei  = temp%10;
 		shiwei = (temp%100)/10;
 		baiwei = (temp%1000)/100;
-		qanwei = temp/1000;
+		qianwei = temp/1000;
 		spgw.sprite = sprites [gewei];
 		spsw.sprite = sprites [shiwei];
 		spbw.sprite = sprites [baiwei];
-		spqw.sprite = sprites [qanwei];
+		spqw.sprite = sprites [qianwei];
 	}
 }

@@ -6,7 +6,7 @@ public class CMainMenu : MonoBehaviour {
 	int modeid;
 	float sc;
 	bool ShowWin;
-	GameObject mode0part;
+	GameObject modectrl;
 	int pos = Screen.width;
 	int posy = Screen.height;
 	
@@ -16,13 +16,13 @@ public class CMainMenu : MonoBehaviour {
 		switch (modeid){
 		case 0:
 		case 1:
-			mode0part = GameObject.Find ("Mode0Ctrl");
+			modectrl = GameObject.Find ("Mode0Ctrl");
 			break;
 		case 2:
-			mode0part = GameObject.Find ("Mode2Ctrl");
+			modectrl = GameObject.Find ("Mode2Ctrl");
 			break;
 		case 3:
-			mode0part = GameObject.Find ("Mode3Ctrl");
+			modectrl = GameObject.Find ("Mode3Ctrl");
 			break;
 		}
 		sc = CGameMain.Instance.InitGUI ();
@@ -50,13 +50,13 @@ public class CMainMenu : MonoBehaviour {
 			switch (modeid){
 			case 0:
 			case 1:
-				mode0part.GetComponent<CContrllMode0>().SetState(2);
+				modectrl.GetComponent<CContrllMode0>().SetState(2);
 				break;
 			case 2:
-				mode0part.GetComponent<CContrllMode2>().SetOldstate();
+				modectrl.GetComponent<CContrllMode2>().SetOldstate();
 				break;
 			case 3:
-				mode0part.GetComponent<CContrllMode3>().SetState(2);
+				modectrl.GetComponent<CContrllMode3>().SetState(2);
 				break;
 			}
 			ShowWin = false;
