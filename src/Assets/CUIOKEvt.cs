@@ -28,8 +28,7 @@ public class CUIOKEvt : MonoBehaviour {
         {
             if (youname == string.Empty)
             {
-                int temp = Random.Range(0, 10000);
-                youname = "玩家" + temp;
+                youname = "玩家" + Random.Range(0, 10000);
             }
             CGameMain.Instance.PlayerName = youname;
             youname = WWW.EscapeURL(youname);

@@ -4,7 +4,7 @@ public class CYouNameTxt : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        gameObject.guiText.fontSize = (int)((float)CGameMain.Instance.InitGUI() * 40);
+        gameObject.guiText.fontSize = (int)(CGameMain.Instance.InitGUI() * 40);
         gameObject.guiText.text     = CGameMain.Instance.PlayerName;
         Destroy(transform.parent.gameObject, 1.0f);
 	}

@@ -26,8 +26,7 @@ public class CColorAlphaCtrl : MonoBehaviour
 	{
 		if(Alphatime == 0)
 		{
-			float tt = Random.Range(15.1f,25.5f);
-			Alphatime = tt;
+			Alphatime = Random.Range(15.1f,25.5f);
 		}
 		
 		yield return new WaitForSeconds(Alphatime);

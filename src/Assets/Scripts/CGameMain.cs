@@ -24,7 +24,7 @@ public class CGameMain : MonoBehaviour {
 	void Start () {
 		Screen.sleepTimeout = 	SleepTimeout.NeverSleep;
 		Screen.orientation  = ScreenOrientation.LandscapeLeft;
-		m_fScaleWidth = (float)Screen.width / m_fScreenWidth;
+		m_fScaleWidth = Screen.width / m_fScreenWidth;
 	}
 
 	//这是可以确保界面能适配到各种距离下
