@@ -110,7 +110,7 @@ public class Mode0Tests
 		Hourglass(game, mode.GetState, 6);
 	}
 
-	// Modes 0 and 3: the hourglass helps only a low bar, while any are left; play waits in its state until the bar is full; each turn spins as long.
+	// Modes 0 and 3: the hourglass helps only a low bar, while any are left; play waits in its state until the bar is full; each use spins as long, from upright.
 	internal static void Hourglass(CGameMain game, Func<int> state, int helping)
 	{
 		CTimeProgress bar = Scenes.Get<CTimeProgress>("Timebar");
@@ -130,6 +130,8 @@ public class Mode0Tests
 		Scenes.Until(() => !turning.enabled);
 		bar.SetScale(0.15f);
 		Scenes.Click(sand);
+		Scenes.Until(() => sand.rotation.w < 1f);
+		Assert.True(sand.rotation.w > 0.99f);
 		Host.Run(3f);
 		Assert.True(turning.enabled);
 		Scenes.Until(() => state() == 2);

@@ -102,6 +102,7 @@ public class PauseTests
 		Scenes.Click(new Vector3(0f, 3f, 0f));
 		Transform over = GameObject.Find("OverText(Clone)").transform;
 		Scenes.Until(() => over.localScale.x >= 1.19f);
+		Host.Run(2.8f);
 		Assert.Equal("ModeScene_0", Application.loadedLevelName);
 		Scenes.Until(() => Application.loadedLevelName == "OverScene", 4f);
 	}

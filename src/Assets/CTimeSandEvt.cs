@@ -70,6 +70,7 @@ public class CTimeSandEvt : MonoBehaviour {
         thisstate = 1;
         Interval = 0;
         rotonum = 0;
+        Angle = 5;
         transform.localScale = Vector3.one;
         renderer.material.color = oldcolor;
         transform.rotation = Quaternion.identity;

@@ -16,6 +16,7 @@ public class COvertextEvt : MonoBehaviour {
 			case 0:
 				transform.localScale = new Vector3(sc, sc, 1);
 				if ((sc += Interval * Time.deltaTime) >= 1.2f){
+					Interval = 0;
 					thisstate = 1;
 				}
 				break;
